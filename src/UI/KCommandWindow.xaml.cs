@@ -174,6 +174,7 @@ namespace KLauncher.UI
                                 ps.StartInfo.Arguments = data.Parameter;
                             }
                             ps.StartInfo.CreateNoWindow = true;
+                            ps.StartInfo.UseShellExecute = true;
                             if (data.WorkingPath.IsNotNullOrEmpty())
                             {
                                 ps.StartInfo.WorkingDirectory = data.WorkingPath;

@@ -223,7 +223,7 @@ namespace KLauncher.UI
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void KList_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void KCommand_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             Execute(() =>
             {

@@ -163,7 +163,7 @@ namespace KLauncher.UI
                     else
                     {
                         using var config = new UserConfigData(true);
-                        var datum = config.LauncherDataList.Cast<UserConfigData.LauncherDataDetail>().Where(x => x.ShortcutKey == _viewData.ShortcutKey);
+                        var datum = config.LauncherDataList.Where(x => x.ShortcutKey == _viewData.ShortcutKey);
                         if (datum.Any())
                         {
                             var data = datum.FirstOrDefault();

@@ -70,7 +70,7 @@ namespace KLauncher.UI
             if (source != null && source.CompositionTarget != null)
             {
                 var m = source.CompositionTarget.TransformToDevice;
-                return new Point(m.M11, source.CompositionTarget.TransformToDevice.M22);
+                return new Point(m.M11, m.M22);
             }
             else
             {

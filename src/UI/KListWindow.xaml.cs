@@ -82,8 +82,7 @@ namespace KLauncher.UI
                 if (dup.Count() > 1) throw new ZeroValidatorException(string.Format("ショートカットキー[{0}]が重複しています。", dup.Key));
             }
 
-            var userConfig = new KLauncherWPF.Library.UserConfigData(false);
-            try
+            using (var userConfig = new KLauncherWPF.Library.UserConfigData(false))
             {
                 // 入力された内容を情報ファイルに保存
                 foreach (var detData in _viewData.DetDataList)
@@ -116,10 +115,6 @@ namespace KLauncher.UI
                 }
 
                 userConfig.Save();
-            }
-            finally
-            {
-                if (userConfig != null) userConfig.Dispose();
             }
 
             // 正常終了

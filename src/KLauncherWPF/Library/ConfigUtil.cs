@@ -16,7 +16,7 @@ public class ConfigUtil : ZeroConfigUtil
     public static int Key => GetValue(@"Key").ToIntEx(-1);
 
     /// <summary>
-    /// キー2
+    /// 修飾キー
     /// </summary>
     public static string? ModKey => GetValue(@"ModKey");
 
